@@ -133,6 +133,7 @@ public static class example {
 				Engine.frame ();
 				break;
 			case "wait":
+				// The last of these frames is the one that every command runs below.
 				for (int i = 1; i < float.Parse (words [1]) * 60; i++)
 					Engine.frame ();
 				break;

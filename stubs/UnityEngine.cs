@@ -261,6 +261,7 @@ namespace UnityEngine {
 						call (component, "Start", null);
 					}
 			each_component ("Update");
+			GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (1, 1, 1));
 			each_component ("OnGUI");
 			Input.tap = null;
 			Input.buttons_down.Clear ();
@@ -274,10 +275,8 @@ namespace UnityEngine {
 		static void each_component (string method_name) {
 			foreach (GameObject obj in objects.ToArray ())
 				foreach (Component component in obj.components.ToArray ())
-					if (obj.activeSelf) {
-						GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (1, 1, 1));
+					if (obj.activeSelf)
 						call (component, method_name, null);
-					}
 		}
 
 		internal static void call (Component component, string method_name, object value) {
