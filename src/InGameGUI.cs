@@ -176,7 +176,7 @@ public class InGameGUI : MonoBehaviour {
 
 		is_paused = false;
 		player = GameObject.FindGameObjectWithTag ("Player");
-		player_script = player.GetComponent("player_controls") as player_controls;
+		player_script = player.GetComponent<player_controls>();
 		highest_score = PlayerPrefs.GetInt("highest_score",0);
 
 		if(GameObject.Find("GoogleMobileAdsObj"))

@@ -62,10 +62,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public Component GetComponent (string type) {
-			return components.Find (component => component.GetType ().Name == type);
-		}
-
 		public void SendMessage (string method_name, object value = null) {
 			foreach (Component component in components.ToArray ())
 				Engine.call (component, method_name, value);
